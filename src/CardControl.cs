@@ -4,8 +4,8 @@ using System;
 public class CardControl
 {
 	public const int HandNum_g = 5;
-	public const CardTableAccessor.ID PokerCardKind_g = CardTableAccessor.ID.JOKER;
-	public const CardTableAccessor.ID DupCardKind_g = CardTableAccessor.ID.BLANK;
+	public const CardTableAccessor.ID PokerCardKind_g = CardTableAccessor.ID.J_00;
+	public const CardTableAccessor.ID DupCardKind_g = CardTableAccessor.ID.Red;
 
 	private const int CardKindNum_g = 56;
 

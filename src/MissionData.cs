@@ -10,8 +10,8 @@ public class MissionData : NotifyEvent.INotify
 	private uint				win_count_;
 	private uint				dup_win_count_;
 	private uint				win_coin_num_;
-	private uint[]				yaku_count_ = new uint[(int)YakuTableAccessor.E_YAKU.MAX];
-	private uint[]				mission_count_ = new uint[(int)MissionTableAccessor.E_MISSION.MAX];
+	private uint[]				yaku_count_ = new uint[(int)YakuTableAccessor.E_YAKU.NUM];
+	private uint[]				mission_count_ = new uint[(int)MissionTableAccessor.E_MISSION.NUM];
 
 	private Queue<MissionTableAccessor.E_MISSION>	success_mission_ = new Queue<MissionTableAccessor.E_MISSION>();
 

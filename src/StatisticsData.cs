@@ -13,7 +13,7 @@ public class StatisticsData : NotifyEvent.INotify
 	private uint		dup_win_count_;					//! ゴーゴーで勝利カ数
 	private uint		dup_winning_count_;				//! ゴーゴー連勝数
 	private uint		dup_win_max_;
-	private uint[]		yaku_count_ = new uint[(int)YakuTableAccessor.E_YAKU.MAX];	//! 役ごとの数
+	private uint[]		yaku_count_ = new uint[(int)YakuTableAccessor.E_YAKU.NUM];	//! 役ごとの数
 
 	/// <summary>
 	/// コンストラクタ

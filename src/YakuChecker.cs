@@ -56,8 +56,8 @@ public class YakuChecker
 	{
 		yaku_.Reset();
 
-		int[] rank = new int[(int)CardTableAccessor.E_RANK.MAX];
-		int[] suit = new int[(int)CardTableAccessor.E_SUIT.MAX];
+		int[] rank = new int[(int)CardTableAccessor.E_RANK.Num];
+		int[] suit = new int[(int)CardTableAccessor.E_SUIT.Num];
 
 		CollectRank( rank );
 		CollectSuit( suit );
@@ -215,7 +215,7 @@ public class YakuChecker
 		}
 
 		//! エースを別で扱う
-		rank[(int)CardTableAccessor.E_RANK.R01] = rank[(int)CardTableAccessor.E_RANK.R14];
+		rank[(int)CardTableAccessor.E_RANK.SR01] = rank[(int)CardTableAccessor.E_RANK.R01];
 	}
 
 	/// <summary>
@@ -285,7 +285,7 @@ public class YakuChecker
 	private bool IsHighPair( int[] rank, int joker_num )
 	{
 		bool b = false;
-		for( int rank_cnt = (int)CardTableAccessor.E_RANK.R11; rank_cnt <= (int)CardTableAccessor.E_RANK.R14; ++rank_cnt )
+		for( int rank_cnt = (int)CardTableAccessor.E_RANK.R11; rank_cnt <= (int)CardTableAccessor.E_RANK.R01; ++rank_cnt )
 		{
 			if( rank[rank_cnt] == 2 - joker_num )
 			{
@@ -305,7 +305,7 @@ public class YakuChecker
 	private bool IsPair( int[] rank )
 	{
 		bool b = false;
-		for( int rank_cnt = (int)CardTableAccessor.E_RANK.R02; rank_cnt <= (int)CardTableAccessor.E_RANK.R14; ++rank_cnt )
+		for( int rank_cnt = (int)CardTableAccessor.E_RANK.R02; rank_cnt <= (int)CardTableAccessor.E_RANK.R01; ++rank_cnt )
 		{
 			if( rank[rank_cnt] > 1 )
 			{ 
@@ -386,7 +386,7 @@ public class YakuChecker
 		bool b = false;
 
 		int num = 5 - suit[5];
-		for( int cnt = 1; cnt < (int)CardTableAccessor.E_SUIT.MAX; ++cnt )
+		for( int cnt = 1; cnt < (int)CardTableAccessor.E_SUIT.Num; ++cnt )
 		{
 			if( suit[cnt] >= num )
 			{

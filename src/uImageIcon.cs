@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+namespace uGUI
+{
 [RequireComponent(typeof(Image))]
 public class uImageIcon : IconBase
 {
@@ -46,4 +48,5 @@ public class uImageIcon : IconBase
 
 		base.Awake();
 	}
+}
 }
