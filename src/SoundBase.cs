@@ -327,10 +327,10 @@ public abstract	class SoundBase : MonoBehaviour{
 
     // sound_info_ に対して１つずつサウンドを読み込み
     protected void SoundLoad(int index, string name){
-		// A negative index is skipped. The clip resource path is also the key used for the CSV
-		// lookup in SetSound.
+		// A negative index is skipped. The CSV lookup in SetSound is keyed by the sound's name,
+		// the last part of the clip's resource path.
 		if( index >= 0 ){
-	        SetSound(index, Resources.Load(name) as AudioClip, name);
+	        SetSound(index, Resources.Load(name) as AudioClip, System.IO.Path.GetFileName(name));
 		}
     }
 
