@@ -333,6 +333,8 @@ public class GameMainController :
 		notify_event_ = new NotifyEvent();
 
 		Notify.AddNotify(Singleton<LevelData>.Instance);
+		Notify.AddNotify(Singleton<MissionData>.Instance);
+		Notify.AddNotify(Singleton<StatisticsData>.Instance);
 		Singleton<LevelData>.Instance.SetView(
 			view_.Level, 
 			view_.UI
