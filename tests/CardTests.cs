@@ -64,18 +64,12 @@ public class CardTests
     [InlineData("S_01 H_01 D_02 C_05 S_08", YakuTableAccessor.E_YAKU.HIGHT_PAIR)]
     [InlineData("S_01 H_02 D_03 C_04 S_05", YakuTableAccessor.E_YAKU.STRAIGHT)]
     [InlineData("S_10 H_11 D_12 C_13 S_01", YakuTableAccessor.E_YAKU.STRAIGHT)]
-    public void EachHandIsNamed(string hand, YakuTableAccessor.E_YAKU yaku)
-    {
-        Assert.Equal((int)yaku, Yaku(hand));
-    }
-
-    [Theory]
     [InlineData("S_07 H_07 D_02 C_05 J_00", YakuTableAccessor.E_YAKU.THREE_CARD)]
     [InlineData("S_11 H_03 D_06 C_08 J_00", YakuTableAccessor.E_YAKU.HIGHT_PAIR)]
     [InlineData("S_04 H_05 D_06 C_07 J_00", YakuTableAccessor.E_YAKU.STRAIGHT)]
     [InlineData("C_02 C_05 C_09 C_07 J_00", YakuTableAccessor.E_YAKU.FLUSH)]
     [InlineData("S_04 H_04 D_09 C_09 J_00", YakuTableAccessor.E_YAKU.FULL_HOUSE)]
-    public void TheJokerIsWild(string hand, YakuTableAccessor.E_YAKU yaku)
+    public void EachHandIsNamedWithTheJokerWild(string hand, YakuTableAccessor.E_YAKU yaku)
     {
         Assert.Equal((int)yaku, Yaku(hand));
     }
