@@ -60,7 +60,7 @@ public class DataTableAccessor : TableAccessor {
 		}
 
 		this.currentKey_ = TableAccessor.LineData.UnDefineCode;
-		this.currentData_ = new Data();
+		this.currentData_ = UnDefineData_g;
 		this.cache_ = new Dictionary<int, Data>();
         Setup(fileName_g);
     }

@@ -50,7 +50,7 @@ public class LevelUpTableAccessor : TableAccessor
       UnDefineData_g.Setup(Data.undefData_g);
     }
     currentKey_ = LineData.UnDefineCode;
-    currentData_ = new Data();
+    currentData_ = UnDefineData_g;
     cache_ = new Dictionary<int, Data>();
 
     Setup(fileName_g);

@@ -21,7 +21,7 @@ public class MissionTableAccessor : TableAccessor
       = new Dictionary<string, object>() {
       {idKey_g, UnDefineCode},
       {nameKey_g, "Undefine"},
-      {coinKey_g, "Undefine"},
+      {coinKey_g, -1},
       {winKey_g, -1},
       {dupKey_g, -1},
       {rsfKey_g, false},
@@ -136,7 +136,7 @@ public class MissionTableAccessor : TableAccessor
       UnDefineData_g.Setup(Data.undefData_g);
     }
     currentKey_ = LineData.UnDefineCode;
-    currentData_ = new Data();
+    currentData_ = UnDefineData_g;
     cache_ = new Dictionary<int, Data>();
 
     Setup(fileName_g);

@@ -52,9 +52,18 @@ public class TableTests
         {
             Assert.Equal(TableAccessor.LineData.UnDefineCode, levels.GetData(99).Id);
             Assert.Equal("Undefine", Singleton<YakuTableAccessor>.Instance.GetData(99).Yaku);
-            Assert.Equal("Undefine", Singleton<MissionTableAccessor>.Instance.GetData(0).Name);
+            var mission = Singleton<MissionTableAccessor>.Instance.GetData(0);
+            Assert.Equal("Undefine", mission.Name);
+            Assert.Equal(-1, mission.CoinCount);
             Assert.Equal("Undefine", Singleton<DataTableAccessor>.Instance.GetData(9).Name);
             Assert.Equal(0, Singleton<LevelUpTableAccessor>.Instance.GetData(0).Poker);
+            Assert.Equal(5, log.Count(LogType.Error));
+
+            int undefined = TableAccessor.LineData.UnDefineCode;
+            Assert.Equal("Undefine", new DataTableAccessor().GetData(undefined).Name);
+            Assert.Equal(0, new LevelTableAccessor().GetData(undefined).Bet);
+            Assert.Equal(0, new LevelUpTableAccessor().GetData(undefined).Dup);
+            Assert.Equal(-1, new MissionTableAccessor().GetData(undefined).CoinCount);
             Assert.Equal(5, log.Count(LogType.Error));
         }
         Assert.Equal("GOGO WIN RATE", Singleton<DataTableAccessor>.Instance.GetData((int)DataTableAccessor.E_DATA.GOGO_WIN_RATE).Name);
