@@ -188,11 +188,11 @@ private void UpdateLine() {
     lineRenderer_.SetWidth(
       CalcPixelHeightAtDist(
         cam,
-        (start - cam.transform.position).magnitude
+        (start - (cam ? cam.transform.position : Vector3.zero)).magnitude
         ) * width_, 
       CalcPixelHeightAtDist(
         cam,
-        (end - cam.transform.position).magnitude
+        (end - (cam ? cam.transform.position : Vector3.zero)).magnitude
         ) * width_
     );
 

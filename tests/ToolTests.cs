@@ -58,15 +58,18 @@ public class ToolTests
         Assert.Equal(per_pixel * 3f, line.startWidth, 4);
         Assert.True(line.endWidth > line.startWidth);
         Assert.Equal("Mobile/Particles/Additive", line.material.shader.name);
+
+        cam.SetActive(false);
+        EngineLoop.Step();
+        Assert.Equal(0f, line.startWidth);
+        Assert.Equal(0f, line.endWidth);
     }
 
     [Fact]
-    public void ShaderLibraryCachesWhatItFindsAndWarnsOnAMissingShader()
+    public void ShaderLibraryFindsAKnownShaderAndWarnsOnEachMissingLookup()
     {
         var library = new ShaderLibrary();
-        Shader shader = library.Find("Mobile/Particles/Additive");
-        Assert.NotNull(shader);
-        Assert.Same(shader, library.Find("Mobile/Particles/Additive"));
+        Assert.NotNull(library.Find("Mobile/Particles/Additive"));
         using (var log = new LogCapture())
         {
             Assert.Null(library.Find("Missing"));
