@@ -183,6 +183,17 @@ public class GameTests : GameScene
     }
 
     [Fact]
+    public void AHandAddsItsBetsPokerExpAWinItsYakusExpAndEndingTheDoubleUpItsBetsDupExp()
+    {
+        StartGame();
+        for (int i = 0; i < 3; ++i) Press("up", 0.1f);
+        PlayHand(TwoPair_g);
+        Assert.Equal(4 + 5, Data.Exp);
+        Press("no");
+        Assert.Equal(4 + 5 + 2, Data.Exp);
+    }
+
+    [Fact]
     public void AtZeroCoinsTheGameIsOverAndContinueShowsTheAdAndStartsANewRound()
     {
         StartGame();
