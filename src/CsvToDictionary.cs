@@ -71,7 +71,7 @@ public class CsvToDictionary {
 										contents.Add (key, int.Parse (v));
 										break;
 									case "float":
-										contents.Add (key, float.Parse (v));
+										contents.Add (key, float.Parse (v, System.Globalization.CultureInfo.InvariantCulture));
 										break;
 									case "string":
 										contents.Add (key, v);

@@ -47,10 +47,10 @@ public class DictionaryAccessor
         return (GetString(key).Length > 0) ? Convert.ToInt64(Get<object>(key)) : 0L;
     }
     public float GetFloat(string key) {
-        return (GetString(key).Length > 0) ? Convert.ToSingle(Get<object>(key)) : 0;
+        return (GetString(key).Length > 0) ? Convert.ToSingle(Get<object>(key), System.Globalization.CultureInfo.InvariantCulture) : 0;
     }
     public double GetDouble(string key) {
-        return (GetString(key).Length > 0) ? Convert.ToDouble(Get<object>(key)) : 0;
+        return (GetString(key).Length > 0) ? Convert.ToDouble(Get<object>(key), System.Globalization.CultureInfo.InvariantCulture) : 0;
     }
     public string GetString(string key) {
         // Convert.ToString returns an empty string for null, which is why a missing key reads as

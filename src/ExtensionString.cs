@@ -95,7 +95,8 @@ public static class ExtensionString
 
 		var _temp = SplitCsvLine(buff[0]);
 		max2 = _temp.Length;
-		if (_temp[_temp.Length-1].Trim() == String.Empty) {
+		// An empty first line splits into no fields at all.
+		if (max2 > 0 && _temp[_temp.Length-1].Trim() == String.Empty) {
 			max2--;
 		}
 

@@ -40,6 +40,26 @@ public class TableTests
         var plain = "a,b\nc,d\n".ParseCSV(1);
         Assert.Single(plain);
         Assert.Equal(new[] { "c", "d" }, plain[0]);
+        Assert.Empty("".ParseCSV_Detail());
+    }
+
+    [Fact]
+    public void DottedDecimalsInATableReadTheSameUnderACommaLocale()
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            var typed = CsvToDictionary.Parse("id,rate\nstring,float\na,1.5\n", true);
+            Assert.Equal(1.5f, ((Dictionary<string, object>)typed["a"])["rate"]);
+            var row = new DictionaryAccessor((Dictionary<string, object>)CsvToDictionary.Parse("name,volume\nx,0.8\n")["x"]);
+            Assert.Equal(0.8f, row.GetFloat("volume"));
+            Assert.Equal(0.8, row.GetDouble("volume"), 6);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
