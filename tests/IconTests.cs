@@ -150,5 +150,9 @@ public class IconTests
         Assert.Equal(9, scroll.CursorIndex);
         Assert.Equal(7, scroll.DispStartIndex);
         Assert.True(scroll.IsPrev);
+
+        var empty = new IndexScrollControl();
+        Assert.True(System.Threading.Tasks.Task.Run(() => empty.CursorIndex = 3).Wait(2000));
+        Assert.Equal(0, empty.CursorIndex);
     }
 }
