@@ -78,16 +78,17 @@ public class LevelData : NotifyEvent.INotify
 			// 何らかの理由でコインをRewardする可能性があるので、loopとする
 			while (data.Level < levelData.Id)
 			{
-				if (levelData.Bonus > 0)
+				LevelTableAccessor.Data stepData = levelTable.GetData(data.Level + 1);
+				if (stepData.Bonus > 0)
 				{
-					add_coin += levelData.Bonus;
+					add_coin += stepData.Bonus;
 				}				
 		
-				if (levelData.Bet > 0)
+				if (stepData.Bet > 0)
 				{
-					if (max_bet < levelData.Bet)
+					if (max_bet < stepData.Bet)
 					{
-						max_bet = levelData.Bet;
+						max_bet = stepData.Bet;
 					}
 				}
 

@@ -180,6 +180,13 @@ public class GameTests : GameScene
         for (int i = 0; i < 5; ++i) Press("up", 0.1f);
         Assert.Contains("BET 15", scene_.Screen());
         Assert.NotNull(scene_.Press("up"));
+
+        // One gain across levels 3 and 4 adds each level's bonus and the highest max bet.
+        Data.Exp = 440;
+        PlayHand(NoPair_g, 2f);
+        Assert.Contains("LEVEL UP  レベルが4になりました。 ベット額が25枚になりました。 ボーナスメダル 250枚。", scene_.Screen());
+        Assert.Equal(4, Data.Level);
+        Assert.Equal(25 - 10 + 50 - 15 + 100 + 150, Data.TotalCoin);
     }
 
     [Fact]
