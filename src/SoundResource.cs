@@ -90,7 +90,7 @@ public class SoundResource : MonoBehaviour , PrefabPool.IPoolInit
 	{
 		ReqFadeOut(second, cbFadeEnd);
 		// Stop is reported at once, while the audio keeps fading until the coroutine ends, and
-		// b_play_ stays true.
+		// b_play_ stays true until then.
 		Notify(Status.Stop);
 	}
 
@@ -188,6 +188,8 @@ public class SoundResource : MonoBehaviour , PrefabPool.IPoolInit
 		// was playing and is not muted.
 		Audio.timeSamples = audio_time_samples_;
 		if( b_mute_ ){
+			// Muted, it plays on silently without a fade, so unmuting is heard.
+			Audio.Play();
 			return;
 		}
 		if( b_play_ ){
@@ -204,6 +206,8 @@ public class SoundResource : MonoBehaviour , PrefabPool.IPoolInit
 	// フェードイン開始
 	private void ReqFadeIn(float second, Callback< SoundResource > cbFadeEnd)
 	{
+		// A fade-out still running would lower and stop the sound that fades in.
+		StopAllCoroutines();
 		Audio.volume = 0f;
 		Audio.Play();
 		StartCoroutine(_FadeIn(second, cbFadeEnd));
@@ -255,8 +259,9 @@ public class SoundResource : MonoBehaviour , PrefabPool.IPoolInit
 
 		Audio.volume = 0f;
 		// The source is stopped before the callback, so Update or the callback can release it in
-		// the same frame.
+		// the same frame. It is not played again on resume.
 		Audio.Stop();
+		b_play_ = false;
 
 		if( cbFadeEnd != null ){
 			cbFadeEnd( this );

@@ -252,4 +252,37 @@ public class GameTests : GameScene
         Assert.False(jingle.isPlaying);
         Assert.Empty(player.GetComponentsInChildren<SoundResource>());
     }
+
+    [Fact]
+    public void AFadeInCutsAFadeOutShortAndAPauseResumesOnlyWhatStillPlays()
+    {
+        StartGame();
+        SoundPlayer player = DaemonLocator<SoundPlayer>.Instance;
+        SoundResource sound = player.GetResource(player.CreateResource(Resources.Load("sound/se/tie") as AudioClip));
+        sound.Loop = true;
+        sound.Volume = 1f;
+        player.PlayChannel(sound, 5);
+
+        sound.FadeOut(0.5f);
+        EngineLoop.Run(0.2f);
+        sound.FadeIn(0.5f);
+        EngineLoop.Run(1f);
+        Assert.True(sound.isPlaying);
+        Assert.Equal(1f, sound.Audio.volume);
+
+        sound.Mute = true;
+        sound.gameObject.SendMessage("OnApplicationPause", true);
+        sound.gameObject.SendMessage("OnApplicationPause", false);
+        Assert.True(sound.isPlaying);
+
+        sound.Mute = false;
+        sound.IsResident = true;
+        sound.FadeOut(0.5f);
+        EngineLoop.Run(1f);
+        sound.gameObject.SendMessage("OnApplicationPause", true);
+        sound.gameObject.SendMessage("OnApplicationPause", false);
+        sound.gameObject.SetActive(false);
+        sound.gameObject.SetActive(true);
+        Assert.False(sound.isPlaying);
+    }
 }
