@@ -37,8 +37,10 @@ namespace GameMain
 
 			explain_.text=explain;
 
-			// An already open dialog only gets its text replaced, without replaying the pop-in.
-			if(gameObject.activeSelf==false)
+			// An already open dialog only gets its text replaced, without replaying the pop-in. A
+			// close still shrinking the board is stopped, and the board pops in again.
+			iTween.Stop(board_.gameObject,"ScaleTo");
+			if(gameObject.activeSelf==false || board_.transform.localScale!=Vector3.one)
 			{
 				gameObject.SetActive(true);
 				board_.transform.localScale=Vector3.zero;

@@ -70,6 +70,7 @@ namespace GameMain
 			
 			SetOddsCursor(index_scroll_.LocalCursorIndex);
 			SetOddsCursorActive(true);
+			SetYakuCursorActive(yaku_cursor_.gameObject.activeSelf);
 		}
 		public void SetYakuInfo(int idx,string name,int base_odds)
 		{
@@ -102,6 +103,7 @@ namespace GameMain
 
 		private void SetYakuCursor(int yidx)
 		{
+			rate_line_[yaku_cursor_idx_].SetSelectOdds(odds_cursor_idx_,false);
 			// Rows are 30 units apart going down, so row 3 sits at y=134-90=44.
 			yaku_cursor_.GetComponent<RectTransform>().localPosition=yaku_cursor_base_pos_g+new Vector3(0.0f,-yaku_cursor_dy_g*yidx,0.0f);
 			
@@ -122,6 +124,7 @@ namespace GameMain
 
 		private void SetOddsCursor(int idx)
 		{
+			rate_line_[yaku_cursor_idx_].SetSelectOdds(odds_cursor_idx_,false);
 			odds_cursor_.GetComponent<RectTransform>().localPosition=odds_cursor_base_pos_g+new Vector3(odds_cursor_dx_g*idx,0.0f,0.0f);
 			odds_cursor_idx_=idx;
 		}
