@@ -184,8 +184,8 @@ public static class Debug
 
         // スライスする      
         var sliceMin = 0;
-        // A null message throws here, because ToString is called on it without a check.
-        var convertMessage = message.ToString();
+        // A null message is logged as "Null".
+        var convertMessage = (message ?? "Null").ToString();
         // Slicing turns on only at 14336 characters or more, so shorter text is logged once
         // without changes. A message of exactly 14336 characters still gets a single chunk with
         // the "Sliced(0)" prefix.

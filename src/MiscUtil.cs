@@ -106,13 +106,13 @@ public static class HashUtil
 
     public static string Md5Sum( string strToEncrypt )
     {
-        var md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
+        using var md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
         return HashSum( md5, strToEncrypt );
     }
 
     public static string Sha256Sum( string strToEncrypt )
     {
-        var sha256 = new System.Security.Cryptography.SHA256Managed();
+        using var sha256 = new System.Security.Cryptography.SHA256Managed();
         return HashSum( sha256, strToEncrypt );
     }
 }

@@ -98,6 +98,7 @@ public class SoundPlayer : MonoBehaviour {
 			// Stopping releases the resource, which also unbinds the channel, so the new sound can
 			// take it.
 			if( channel_.TryGetValue(ch, out sres) ){
+				id = sres.Id;
 				sres.Stop();
 				Release (sres);
 			}
@@ -119,6 +120,7 @@ public class SoundPlayer : MonoBehaviour {
 
 		if( ch >= 0 ) {
 			if( channel_.TryGetValue(ch, out sres) ) {
+				id = sres.Id;
 				// The resource stays bound to its channel until the fade ends; the callback then
 				// releases it.
 				sres.FadeOut(second, sr => {
