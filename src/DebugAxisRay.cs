@@ -55,7 +55,7 @@ public void Init(string dir, Color color, float length, float width) {
 
     // Line Rendererの追加と基本設定
     lineRenderer_ = gameObject.AddComponent<LineRenderer>();
-    // Every Init creates its own Material from a shader looked up by name.
+    // Every Init creates its own Material from a shader looked up by name; OnDestroy destroys it.
     lineRenderer_.material = new Material(Shader.Find("Mobile/Particles/Additive"));
     lineRenderer_.SetColors(color, color);
 
@@ -65,6 +65,14 @@ public void Init(string dir, Color color, float length, float width) {
     // 基本データ設定
     length_ = length;
     width_ = width;
+}
+
+// 破棄
+void OnDestroy() {
+    // The Material that Init made goes with the axis.
+    if (lineRenderer_) {
+        Destroy(lineRenderer_.material);
+    }
 }
 
 //---------------------------------------------

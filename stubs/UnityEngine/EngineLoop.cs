@@ -191,7 +191,8 @@ namespace UnityEngine
             var go = obj as GameObject;
             if (go == null)
             {
-                var c = (Component)obj;
+                var c = obj as Component;
+                if (c == null) { obj.destroyed_ = true; return; }
                 if (c is Transform) { DestroyNow(c.gameObject); return; }
                 var b = c as Behaviour;
                 if (b != null && b.awoken_)
