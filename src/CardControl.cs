@@ -160,7 +160,7 @@ public class CardControl
 		// シャッフルのアルゴリズム
 		for (int i = 0; i < cards_.Length; ++i)
 		{
-			int ri = UnityEngine.Random.Range(0, cards_.Length);
+			int ri = UnityEngine.Random.Range(i, cards_.Length);
 			
 			//i番目とri番目をスワップ
 			Card tmp = cards_[i];

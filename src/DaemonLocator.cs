@@ -48,7 +48,8 @@ public static class DaemonLocator<T> where T : MonoBehaviour
     /// </summary>
     public static T Instance{
         get{
-            if( b_initialized_g == false ){
+            // A service destroyed with the root (Clear of DaemonLocatorRoot) is built again.
+            if( b_initialized_g == false || instance_g == null ){
                 Setup(null);
             }
             // instance_g holds a strong reference, so the weak target stays alive until Clear

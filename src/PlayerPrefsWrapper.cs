@@ -200,10 +200,9 @@ public class PlayerPrefsWrapper
 	private void Set(string key, string val)
 	{
 		var tmp = string.Empty;
-		// A key not yet in the cache is compared as an empty string, so writing "" to such a key
-		// changes nothing.
+		// A key not yet in the cache is compared with what PlayerPrefs holds, or an empty string.
 		if( sDataMap_.TryGetValue(key, out tmp) == false ){
-			tmp = string.Empty;
+			tmp = PlayerPrefs.GetString(key, string.Empty);
 		}
 		// Writes only when the value differs from the cached one. This avoids a disk save for
 		// unchanged values, since every real change calls PlayerPrefs.Save at once.
