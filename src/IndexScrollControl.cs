@@ -21,8 +21,8 @@ public class IndexScrollControl
         get { return cursor_index_; }
         set
         {
-            // The target is clamped to 0 through MaxItemNum - 1 first (to 0 when there are no
-            // items), so the stepping below never wraps. Example with 10 items and a window of 3: setting 5 from 0 takes five Next
+            // The target is clamped to 0 through MaxItemNum - 1 first, so the stepping below never
+            // wraps. Example with 10 items and a window of 3: setting 5 from 0 takes five Next
             // calls and leaves DispStartIndex at 3.
             int index = value;
 
@@ -32,6 +32,7 @@ public class IndexScrollControl
             }
             if (index > MaxItemNum - 1)
             {
+                // With no items the target is 0, where the cursor already is.
                 index = System.Math.Max(MaxItemNum - 1, 0);
             }
 
