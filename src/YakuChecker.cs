@@ -79,7 +79,7 @@ public class YakuChecker
 			n_kind = CountKind( rank );
 
 			//! ジョーカーがいたらワンペア、スリーカードになる
-			if( suit[5] > 0 )
+			if( suit[(int)CardTableAccessor.E_SUIT.Joker] > 0 )
 			{
 				if( n_pair == 2 )
 				{
@@ -90,7 +90,7 @@ public class YakuChecker
 				{
 					if( n_kind >= 2 )
 					{
-						n_kind += suit[5];
+						n_kind += suit[(int)CardTableAccessor.E_SUIT.Joker];
 						n_pair = 0;
 					}
 				}
@@ -103,7 +103,7 @@ public class YakuChecker
 
 			if( !b_straight && !b_flush )
 			{
-				switch( suit[5] )
+				switch( suit[(int)CardTableAccessor.E_SUIT.Joker] )
 				{
 				case 0:
 					break;
@@ -114,7 +114,7 @@ public class YakuChecker
 					break;
 
 				default:
-					n_kind = 1 + suit[5];
+					n_kind = 1 + suit[(int)CardTableAccessor.E_SUIT.Joker];
 					break;
 				}
 			}
@@ -385,7 +385,7 @@ public class YakuChecker
 	{
 		bool b = false;
 
-		int num = 5 - suit[5];
+		int num = CardControl.HandNum_g - suit[(int)CardTableAccessor.E_SUIT.Joker];
 		for( int cnt = 1; cnt < (int)CardTableAccessor.E_SUIT.Num; ++cnt )
 		{
 			if( suit[cnt] >= num )

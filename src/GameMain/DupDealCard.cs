@@ -22,7 +22,7 @@ namespace GameMain {
                 var ccontrol = Singleton<CardControl>.Instance;
                 ccontrol.ResetRound();
                 ccontrol.Shuffle();
-                for(int i=0;i<5;++i) {
+                for(int i=0;i<CardControl.HandNum_g;++i) {
                     ccontrol.AddHandCard(ccontrol.Draw());
                 }
                 View.Deck.SetHoldRootActive(false);
@@ -48,7 +48,7 @@ namespace GameMain {
 
         IEnumerator _DealCard(Callback callback) {
             var se = DaemonLocator<SoundSe>.Instance;
-            for(uint i=0;i<5;++i) {
+            for(uint i=0;i<CardControl.HandNum_g;++i) {
                 se.Play(SoundSe.Id.card_deal1);
                 View.Deck.SetCardKind(i, CardTableAccessor.ID.Red);
                 View.Deck.SetCardActive(i, true);
@@ -140,7 +140,7 @@ namespace GameMain {
         FSMBase.Signal trDupSelectCard(FSMBase.Signal signal) {
 			switch(signal) {
             case FSMBase.Signal.Enter:
-                for(uint i=1;i<5;++i) {
+                for(uint i=1;i<CardControl.HandNum_g;++i) {
                     View.Deck.SetGoGoActive(i-1, true);
                     View.Deck.SetGoGoKind(i-1, GoGoImage.E_GOGO.GOGO_SELECT);
                 }
@@ -155,10 +155,10 @@ namespace GameMain {
 
         public override void OnCard(int no) {
             var gdata = Singleton<GameMainData>.Instance;
-            for(uint i=1;i<5;++i) {
+            for(uint i=1;i<CardControl.HandNum_g;++i) {
                 gdata.SetSelectCard(i, no == i);
             }
-            for(uint i=1;i<5;++i) {
+            for(uint i=1;i<CardControl.HandNum_g;++i) {
                 View.Deck.SetGoGoActive(i-1, no == i);
             }
 
@@ -214,7 +214,7 @@ namespace GameMain {
             var cctrl = Singleton<CardControl>.Instance;
             dup_checker.AddCard(cctrl.HandCard(0));
             uint select_no = 0;
-            for(uint i=1;i<5;++i) {
+            for(uint i=1;i<CardControl.HandNum_g;++i) {
                 if(gdata.GetSelectCard(i)) {
                     var card = cctrl.HandCard(i);
                     View.Deck.SetCardKind(i, card.Id);
@@ -250,7 +250,7 @@ namespace GameMain {
             DaemonLocator<SoundSe>.Instance.Play(sound);
 
             yield return new WaitForSeconds(1.0f);
-            for(uint i=1;i<5;++i) {
+            for(uint i=1;i<CardControl.HandNum_g;++i) {
                 if(gdata.GetSelectCard(i) == false) {
                     var card = cctrl.HandCard(i);
                     View.Deck.SetCardKind(i, card.Id);

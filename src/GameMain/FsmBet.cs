@@ -149,7 +149,7 @@ namespace GameMain
 		public override void OnBetDown()
 		{
 			DaemonLocator<SoundSe>.Instance.Play( SoundSe.Id.button_on );
-			UpdateBetButton( -1 );
+			UpdateBetButton( -btn1_g );
 		}
 		
 		/// <summary>

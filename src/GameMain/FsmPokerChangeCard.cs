@@ -7,7 +7,7 @@ namespace GameMain {
 	// カード交換
     public class FsmPokerChangeCard : GameMainController.GameMainFSMBase {
         int count_;
-        bool[] discard_card_ = new bool[5];
+        bool[] discard_card_ = new bool[CardControl.HandNum_g];
 
 		public FsmPokerChangeCard(GameMainController controller) : base(controller) {
 			Transition(new FSMBase.State(this.trChangeCard));
@@ -37,7 +37,7 @@ namespace GameMain {
             var cctrl = Singleton<CardControl>.Instance;
 
             // 捨てカードを表示
-            for(uint i=0;i<5;++i) {
+            for(uint i=0;i<CardControl.HandNum_g;++i) {
                 Card c = cctrl.HandCard(i);
                 bool discard = discard_card_[i] = (int)c.Id == TableAccessor.LineData.UnDefineCode;
                 if(discard) {
@@ -48,7 +48,7 @@ namespace GameMain {
             yield return null;
 
             // カード非表示
-            for(uint i=0;i<5;++i) {
+            for(uint i=0;i<CardControl.HandNum_g;++i) {
                 if(discard_card_[i]) {
                     View.Deck.SetCardActive(i, false);
                 }
@@ -56,7 +56,7 @@ namespace GameMain {
             yield return new WaitForSeconds(0.5f);
 
             // カード配置
-            for(uint i=0;i<5;++i) {
+            for(uint i=0;i<CardControl.HandNum_g;++i) {
                 if(discard_card_[i]) {
                     se.Play(SoundSe.Id.card_deal1);
                     View.Deck.SetCardActive(i, true);
@@ -65,7 +65,7 @@ namespace GameMain {
             }
 
             // カード表示
-            for(uint i=0;i<5;++i) {
+            for(uint i=0;i<CardControl.HandNum_g;++i) {
                 if(discard_card_[i]) {
                     cctrl.ChangeHandCard(i, cctrl.Draw());
                     View.Deck.SetCardKind(i, cctrl.HandCard(i).Id);

@@ -159,7 +159,7 @@ namespace GameMain
 			View.Title.Company.gameObject.SetActive( false );
 			View.Title.StartButton.gameObject.SetActive( false );
 
-			View.CanvasScaler.referenceResolution = new Vector2( 1360, 768 );
+			View.CanvasScaler.referenceResolution = new Vector2( Const.SCREEN_DEFAULT_W, Const.SCREEN_DEFAULT_H );
 
 			yield return null;
 
@@ -179,7 +179,7 @@ namespace GameMain
 				b_title_effect_ = false;
 				b_title_effect_end_ = false;
 
-				View.CanvasScaler.referenceResolution = new Vector2( 1280, 720 );
+				View.CanvasScaler.referenceResolution = new Vector2( Const.SCREEN_TITLE_W, Const.SCREEN_TITLE_H );
 				View.Title.gameObject.SetActive( true );
 				View.Title.TitleBack.gameObject.SetActive( false );
 				View.Title.Logo.gameObject.SetActive( false );

@@ -21,7 +21,7 @@ namespace GameMain {
             case FSMBase.Signal.Enter:
                 var ccontrol = Singleton<CardControl>.Instance;
                 ccontrol.Shuffle();
-                for(int i=0;i<5;++i) {
+                for(int i=0;i<CardControl.HandNum_g;++i) {
                     ccontrol.AddHandCard(ccontrol.Draw());
                 }
                 View.UI.SetResultActive(false);
@@ -43,7 +43,7 @@ namespace GameMain {
 
         IEnumerator _DealCard(Callback callback) {
             var se = DaemonLocator<SoundSe>.Instance;
-            for(uint i=0;i<5;++i) {
+            for(uint i=0;i<CardControl.HandNum_g;++i) {
                 se.Play(SoundSe.Id.card_deal1);
                 View.Deck.SetCardKind(i, CardTableAccessor.ID.Blue);
                 View.Deck.SetCardActive(i, true);
@@ -52,7 +52,7 @@ namespace GameMain {
             yield return new WaitForSeconds(0.5f);
             
             var ccontrol = Singleton<CardControl>.Instance;
-            for(uint i=0;i<5;++i) {
+            for(uint i=0;i<CardControl.HandNum_g;++i) {
                 View.Deck.SetCardKind(i, ccontrol.HandCard(i).Id);
             }
             yield return null;
@@ -80,7 +80,7 @@ namespace GameMain {
                 var yaku_checker = new YakuChecker();
                 yaku_checker.Reset();
                 var ccontrol = Singleton<CardControl>.Instance;
-                for(uint i=0;i<5;++i) {
+                for(uint i=0;i<CardControl.HandNum_g;++i) {
                     yaku_checker.AddCard(ccontrol.HandCard(i));
                 }
                 yaku_ = yaku_checker.CheckYaku();
@@ -137,7 +137,7 @@ namespace GameMain {
 	// カード選択
     public class FsmPokerSelectCard : GameMainController.GameMainFSMBase {
         int count_;
-        bool[] hold_card_ = new bool[5];
+        bool[] hold_card_ = new bool[CardControl.HandNum_g];
 
 		public FsmPokerSelectCard(GameMainController controller) : base(controller) {
 			Transition(new FSMBase.State(this.trPokerSelectCard));
@@ -149,7 +149,7 @@ namespace GameMain {
         FSMBase.Signal trPokerSelectCard(FSMBase.Signal signal) {
 			switch(signal) {
             case FSMBase.Signal.Enter:
-                for(int i=0;i<5;++i) {
+                for(int i=0;i<CardControl.HandNum_g;++i) {
                     hold_card_[i] = false;
                 }
                 View.Deck.SetHoldRootActive(true);
@@ -175,7 +175,7 @@ namespace GameMain {
             View.Deck.SetHoldActive((uint)no, hold);
         }
         public override void OnDeal() {
-            for(uint i=0;i<5;++i) {
+            for(uint i=0;i<CardControl.HandNum_g;++i) {
                 if(!hold_card_[i]) {
                     Singleton<CardControl>.Instance.ChangeHandCard(i, CardControl.UndefineCard);
                 }
