@@ -50,7 +50,7 @@ public class IndexScrollControl
         }
     }
     //ローカルカーソル位置
-    public int LocalCursorIndex { get { int index = this.CursorIndex - this.DispStartIndex; return index; } }
+    public int LocalCursorIndex { get { return this.CursorIndex - this.DispStartIndex; } }
 
     // ページ送り
     public bool PageNext()

@@ -153,7 +153,7 @@ public class LevelData : NotifyEvent.INotify
 	public void OnPokerYaku(YakuTableAccessor.E_YAKU yaku)
 	{
 		YakuTableAccessor yakuTable = Singleton<YakuTableAccessor>.Instance;
-		YakuTableAccessor.Data yakuData = yakuTable.GetData(CastUtil.GetInt((int)yaku));
+		YakuTableAccessor.Data yakuData = yakuTable.GetData((int)yaku);
 
 		UpdateExp(yakuData.Exp);
 	}

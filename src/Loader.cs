@@ -15,9 +15,7 @@ public partial class Loader {
     /// <param name="name">Name.</param>
     static public TextAsset LoadText(string name) {
 
-        var ret = Load<TextAsset>(name);
-
-        return ret;
+        return Load<TextAsset>(name);
     }
 
     /// <summary>
@@ -28,9 +26,7 @@ public partial class Loader {
     /// <param name="name">Name.</param>
     static public UnityEngine.Object LoadObject(string name) {
 
-        var ret = Load<UnityEngine.Object>(name);
-
-        return ret;
+        return Load<UnityEngine.Object>(name);
     }
 
 }

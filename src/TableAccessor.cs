@@ -47,8 +47,6 @@ public class TableAccessor : CsvToDictionary
 
   protected static string LoadTable(string tableName)
   {
-    string output = Loader.LoadText(tableFolder_g + tableName).text;
-
-    return output;
+    return Loader.LoadText(tableFolder_g + tableName).text;
   }
 }

@@ -56,9 +56,9 @@ namespace GameMain
 			gm.SetActive( true );
 			block_count++;
 			iTween.ValueTo( View.Title.TitleBack.gameObject, iTween.Hash( 
-					"from",		(float)0,
-					"to",		(float)1,
-					"time",		(float)0.3,
+					"from",		0f,
+					"to",		1f,
+					"time",		0.3f,
 					"onupdate",	(Action<object>)((value) =>
 					{
 						View.Title.TitleBack.gameObject.GetComponent<CanvasGroup>().alpha = (float)value;
@@ -74,10 +74,10 @@ namespace GameMain
 			gm.SetActive( true );
 			block_count++;
 			iTween.ValueTo( View.Title.TitleBack.gameObject, iTween.Hash( 
-					"delay",	(float)0.3,
-					"from",		(float)0,
-					"to",		(float)1,
-					"time",		(float)0.6,
+					"delay",	0.3f,
+					"from",		0f,
+					"to",		1f,
+					"time",		0.6f,
 					"onupdate",	(Action<object>)((value) =>
 					{
 						View.Title.Logo.gameObject.GetComponent<CanvasGroup>().alpha = (float)value;
@@ -93,10 +93,10 @@ namespace GameMain
 			gm.SetActive( true );
 			block_count++;
 			iTween.ValueTo( View.Title.TitleBack.gameObject, iTween.Hash( 
-					"delay",	(float)0.9,
-					"from",		(float)0,
-					"to",		(float)1,
-					"time",		(float)0.6,
+					"delay",	0.9f,
+					"from",		0f,
+					"to",		1f,
+					"time",		0.6f,
 					"easetype",	iTween.EaseType.easeInQuad,
 					"onupdate",	(Action<object>)((value) =>
 					{

@@ -52,7 +52,6 @@ namespace GameMain
 		{
 			if(b_update_==true)
 			{
-				int bet_max=bet_+odds_.Length;
 				for(int i=0;i<odds_.Length;i++)
 				{
 					// Column i shows base_odds_*(bet_+i), so base 10 at bet 4 gives 40, 50, 60.
