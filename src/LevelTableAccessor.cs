@@ -90,10 +90,10 @@ public class LevelTableAccessor : TableAccessor
     foreach (var key in Dictionary.Keys)
     {
       int id = CastUtil.GetInt(key);
-      Data pdd = GetData(id);
-      if (pdd.Bottom <= exp && exp <= pdd.Upper)
+      Data rowData = GetData(id);
+      if (rowData.Bottom <= exp && exp <= rowData.Upper)
       {
-        data = pdd;
+        data = rowData;
         break;
       }
     }

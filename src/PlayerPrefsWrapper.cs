@@ -10,7 +10,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 /// <summary>
-/// PlayerPrefsRapper
+/// PlayerPrefsWrapper
 /// </summary>
 public class PlayerPrefsWrapper
 {

@@ -22,30 +22,30 @@ private static readonly Vector3 invisiblePosition_g =
 /// <param name="pool">プール</param>
 public static void AddPool(PrefabPool pool) {    
 
-    PrefabPoolRoot prefabPPool;
+    PrefabPoolRoot poolRoot;
 
     // シングルトン未作成
     if (instance_g == null) {
 
         // プレハブ生成とシングルトン化
-        instance_g = prefabPPool = new GameObject(typeof(PrefabPoolRoot).Name).
+        instance_g = poolRoot = new GameObject(typeof(PrefabPoolRoot).Name).
           AddComponent<PrefabPoolRoot>();
         // Because the pools are children of the root, they also survive scene loads.
-        DontDestroyOnLoad(prefabPPool.gameObject);
+        DontDestroyOnLoad(poolRoot.gameObject);
 
         // Transformの初期化
-        var trans = prefabPPool.transform;
+        var trans = poolRoot.transform;
         trans.localPosition = invisiblePosition_g;
         trans.localRotation = Quaternion.identity;
     }
     // シングルトン生成済み
     else {
 
-        prefabPPool = instance_g;
+        poolRoot = instance_g;
     }
 
     // 登録
-    prefabPPool.addPool(pool);
+    poolRoot.addPool(pool);
 }
 
 /// <summary>

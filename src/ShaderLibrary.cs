@@ -11,7 +11,7 @@ public class ShaderLibrary{
     public ShaderLibrary()
     {
         shaders_ = new Dictionary<string, Shader>();
-        // Wramup All Shader
+        // Warm up all shaders
         Shader.WarmupAllShaders();
 	}
 
